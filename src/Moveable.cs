@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Moveable : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+}
