@@ -128,6 +128,7 @@ public class Controller : MonoBehaviour {
         // Stored before SetUp because Block reads the selected level when it wakes, to pick its
         // chapter colour.
         PrefInfo.SetSelectedLevel(levelData.level, levelData.mode);
+        currentGameMode = levelData.mode;
         gameController.Clean();
         gameController.SetUp(levelData);
         gameController.CheckAd();
@@ -187,19 +188,4 @@ public class Controller : MonoBehaviour {
     }
 
     public List<string> hardestPlayerPassedTotal = new List<string>();
-}
-
-public struct LevelData
-{
-    /// <summary>
-    /// 1-based: DataLoader creates levels 1 and up.
-    /// </summary>
-    public int level;
-    public GameMode mode;
-
-    public LevelData(int level, GameMode mode)
-    {
-        this.level = level;
-        this.mode = mode;
-    }
 }

@@ -22,7 +22,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
     private Transform _transform;
 
     //exit button
-    [SerializeField] private Exit exit;
+    [SerializeField] private Rate exit;
 
     //confirm panel
     [SerializeField] private ConfirmPanel confirmPanel;

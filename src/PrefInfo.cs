@@ -170,8 +170,7 @@ public class PrefInfo {
 
 	public static int GetTotalStar(GameMode mode){
 		int total = 0;
-		// Only chapters 1 to 4 are summed.
-		for (int i = 1; i <= 4; i++) {
+		for (int i = 1; i <= Controller.GetTotalChapter (mode); i++) {
 			total += GetTotalStarForChapter(i, mode);
 		}
 		return total;

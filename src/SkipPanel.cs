@@ -41,7 +41,7 @@ public class SkipPanel : MonoBehaviour, OnBack,ICleanable {
 			} else {
 				watchVideoIcon.gameObject.active = true;
 			}
-		skipPriceText.text=MasterControl.Instance.GetPrice (0);
+		skipPriceText.text=MasterControl.Instance.GetPrice (1);
 	}
 
 	public void Back(){

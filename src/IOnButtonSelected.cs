@@ -1,0 +1,4 @@
+public interface IOnButtonSelected
+{
+    void OnSelected(IButtonSelectListenner obj);
+}

@@ -1,0 +1,4 @@
+public interface IOnLevelFinished
+{
+    void OnFinished(LevelMap levelMap, int totalStar = 0);
+}

@@ -1,0 +1,118 @@
+// Stand-in for the Google Mobile Ads (AdMob) SDK: every request loads at once, a show prints what was shown, a rewarded video rewards.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public enum AdPosition { Bottom }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message;
+    }
+
+    public class Reward : EventArgs
+    {
+    }
+
+    public class BannerView
+    {
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public bool IsShowing { get; private set; }
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+        }
+
+        public void LoadAd(AdRequest request) => OnAdLoaded?.Invoke(this, EventArgs.Empty);
+
+        public void Show()
+        {
+            if (!IsShowing)
+                Debug.Log("AD: banner shown");
+            IsShowing = true;
+        }
+
+        public void Hide()
+        {
+            if (IsShowing)
+                Debug.Log("AD: banner hidden");
+            IsShowing = false;
+        }
+    }
+
+    public class InterstitialAd
+    {
+        bool loaded;
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public InterstitialAd(string adUnitId)
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        // An interstitial shows once; it must be requested again.
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            Debug.Log("AD: interstitial shown");
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        bool loaded;
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<Reward> OnAdRewarded;
+
+        RewardBasedVideoAd()
+        {
+        }
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        // The video is watched to the end: opened, started, rewarded, closed.
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            loaded = false;
+            Debug.Log("AD: rewarded video shown");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward());
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
