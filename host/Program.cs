@@ -96,6 +96,8 @@ public class Host
         if (graphic != null) line += " " + graphic.color;
         if (g.GetComponent<Rigidbody2D>() != null || g.GetComponent<MoveablePlatform>() != null || indent == "")
             line += " at " + t.position;
+        LineRenderer beam = g.GetComponent<LineRenderer>();
+        if (beam != null) line += " beam " + string.Join(" ", Enumerable.Range(0, beam.positionCount).Select(i => beam.GetPosition(i)));
         Console.WriteLine(line);
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
     }
