@@ -7,7 +7,7 @@ namespace Billing
     {
         public static bool answersPaid;
         static readonly string[] names = { "hints", "skips", "no ads", "premium" };
-        static readonly string[] prices = { "$0.99", "$0.99", "$1.99", "$2.99" };
+        static readonly string[] prices = { "$0.99", "$1.49", "$1.99", "$2.99" };
 
         public static string GetPrice(int product) => prices[product];
 
