@@ -76,10 +76,10 @@ public class Host
     void Swipe(Vector2 from, Vector2 to)
     {
         const int steps = 6;
-        for (int i = 0; i <= steps; i++)
+        for (int i = 0; i <= steps + 1; i++)
         {
-            Vector2 at = from + (to - from) * ((float)i / steps);
-            Input.Mouse(Camera.main.WorldToScreenPoint(at), i == 0, i == steps);
+            Vector2 at = from + (to - from) * ((float)Math.Min(i, steps) / steps);
+            Input.Mouse(Camera.main.WorldToScreenPoint(at), i == 0, i > steps);
             Frames(1);
         }
     }
@@ -94,8 +94,12 @@ public class Host
         if (text != null) line += ": \"" + text.text.Replace("\n", " ") + "\"";
         Graphic graphic = g.GetComponent<Image>();
         if (graphic != null) line += " " + graphic.color;
-        if (g.GetComponent<Rigidbody2D>() != null || g.GetComponent<MoveablePlatform>() != null || indent == "")
+        if (g.GetComponent<Rigidbody2D>() != null || g.GetComponent<MoveablePlatform>() != null || indent == "" || t.parent.name.StartsWith("LEVEL "))
             line += " at " + t.position;
+        Spine.TrackEntry playing = g.GetComponent<Spine.Unity.SkeletonGraphic>()?.AnimationState.GetCurrent(0);
+        if (playing != null) line += " playing " + playing.Animation;
+        Animator animator = g.GetComponent<Animator>();
+        if (animator != null && animator.lastTrigger != null) line += " last trigger " + animator.lastTrigger;
         Console.WriteLine(line);
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
     }

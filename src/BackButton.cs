@@ -24,13 +24,14 @@ public class BackButton : MonoBehaviour {
     {
         if (listenners.Count > 0)
         {
+            OnBack top = listenners.Peek();
             if (isByKeyPressed)
             {
-                listenners.Peek().OnBack();
+                top.OnBack();
             }
             // Listeners whose type name contains "Menu" are never popped, so the menu stays at the
-            // bottom of the stack.
-            if(!listenners.Peek().ToString().Contains("Menu"))
+            // bottom of the stack. One that already popped itself in OnBack is not popped again.
+            if(listenners.Peek() == top && !top.ToString().Contains("Menu"))
                 listenners.Pop();
             
             

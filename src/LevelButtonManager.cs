@@ -267,6 +267,8 @@ public class LevelButtonManager : MonoBehaviour ,ICleanable,IOnButtonSelected
 					lvbtn.Active (level);
 			}
 			#endregion
+			for (int c = 0; c < chapters [h].Count; c++)
+				chapters [h] [c].SetUp (c + 1, Controller.Instance.themeMaterials [h == 0 ? c : Controller.hardestModeID].color, (GameMode)h);
 		}
 	}
 

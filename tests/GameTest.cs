@@ -14,15 +14,20 @@ public abstract class GameTest : IDisposable
     readonly string prefs = Path.GetTempFileName();
     protected readonly Host host = new Host();
 
-    /// <summary>Starts the game with these saved PlayerPrefs lines and waits for the menu.</summary>
-    protected void Start(params string[] savedPrefs)
+    /// <summary>The address the connection check asks at the next Start (a closed port: offline).</summary>
+    protected string connectionUrl = "http://127.0.0.1:1/";
+
+    /// <summary>Starts the game with these saved PlayerPrefs lines, waits for the menu and returns what it printed.</summary>
+    protected string Start(params string[] savedPrefs)
     {
         File.WriteAllLines(prefs, savedPrefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
-        Environment.SetEnvironmentVariable("CONNECTION_CHECK_URL", "http://127.0.0.1:1/");
+        Environment.SetEnvironmentVariable("CONNECTION_CHECK_URL", connectionUrl);
         Console.SetOut(output);
+        int from = output.GetStringBuilder().Length;
         MainScene.Load();
         Run("wait 3");
+        return output.ToString().Substring(from);
     }
 
     /// <summary>PlayerPrefs lines for normal levels 1..count finished with the given medals.</summary>
