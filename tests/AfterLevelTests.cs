@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -275,15 +273,7 @@ public class AfterLevelTests : GameTest
     [Fact]
     public void J19_Analytics()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        connectionUrl = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
-        listener.Stop();
-        using var server = new HttpListener();
-        server.Prefixes.Add(connectionUrl);
-        server.Start();
-        Task.Run(() => { while (server.IsListening) try { server.GetContext().Response.Close(); } catch { } });
-
+        Online();
         Start(Finished(100));
         Run("send ConfirmPanel Later", "wait 1");
         Assert.Contains("PRESS_HARDEST_MODE", Run("send MenuController LeftButton", "wait 2"));

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +18,21 @@ public abstract class GameTest : IDisposable
     protected readonly Host host = new Host();
     /// <summary>Where the connection check asks; a closed port (offline) unless a test serves one.</summary>
     protected string connectionUrl = "http://127.0.0.1:1/";
+    HttpListener server;
+
+    /// <summary>Serves the connection check on 127.0.0.1, so the next Start is online; Stop() goes offline.</summary>
+    protected HttpListener Online()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        connectionUrl = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        HttpListener listener = server = new HttpListener();
+        listener.Prefixes.Add(connectionUrl);
+        listener.Start();
+        Task.Run(() => { try { while (true) listener.GetContext().Response.Close(); } catch { } });
+        return listener;
+    }
 
     /// <summary>Starts the game with these saved PlayerPrefs lines, waits for the menu and returns what it printed.</summary>
     protected string Start(params string[] savedPrefs)
@@ -52,6 +70,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
+        server?.Close();
         File.Delete(prefs);
     }
 }
