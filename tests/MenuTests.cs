@@ -18,7 +18,7 @@ public class MenuTests : GameTest
     public void J1_Start()
     {
         string start = Start(Finished(28).Concat(new[] { "Finish_Level29=1", "TotalStar_Level29=2" }).ToArray());
-        Assert.Contains("ANALYTICS: collection enabled True", start);
+        Assert.Contains("INIT FIREBASE", start);
         Assert.Contains("AD: banner shown", start);
         Assert.Contains("Title", Show("MenuController"));
         Assert.Contains("AdsPlacement", Show("AdsPlacement"));
