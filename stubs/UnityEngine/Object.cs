@@ -184,10 +184,8 @@ namespace UnityEngine
             if (!gameObject.activeInHierarchy) return null;
             return Engine.StartCoroutine(this, routine);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public void Invoke(string method, float delay) { Engine.Invoke(this, method, delay); }
-        public void CancelInvoke() { Engine.CancelInvoke(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
