@@ -54,60 +54,62 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    /// <summary>An ad that loads at once when requested and shows once per load.</summary>
+    public abstract class LoadableAd
     {
         bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd(string adUnitId)
-        {
-        }
+        public bool IsLoaded() => loaded;
 
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public bool IsLoaded() => loaded;
-
-        // An interstitial shows once; it must be requested again.
-        public void Show()
+        /// <summary>False when nothing is loaded; otherwise the load is used up and must be requested again.</summary>
+        protected bool Use()
         {
-            if (!loaded)
-                return;
+            bool was = loaded;
             loaded = false;
-            Debug.Log("AD: interstitial shown");
+            return was;
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : LoadableAd
+    {
+        public InterstitialAd(string adUnitId)
+        {
+        }
+
+        public void LoadAd(AdRequest request) => Load();
+
+        public void Show()
+        {
+            if (Use())
+                Debug.Log("AD: interstitial shown");
+        }
+    }
+
+    public class RewardBasedVideoAd : LoadableAd
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
-        bool loaded;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<Reward> OnAdRewarded;
 
         RewardBasedVideoAd()
         {
         }
 
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
-
-        public bool IsLoaded() => loaded;
+        public void LoadAd(AdRequest request, string adUnitId) => Load();
 
         // The video is watched to the end: opened, started, rewarded, closed.
         public void Show()
         {
-            if (!loaded)
+            if (!Use())
                 return;
-            loaded = false;
             Debug.Log("AD: rewarded video shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);

@@ -43,13 +43,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj == null) return;
-            if (obj is Component c && !(obj is Transform))
-            {
-                if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy) Engine.Call(mb, "OnDisable");
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-                return;
-            }
             GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
             if (go.activeInHierarchy) go.Deactivating();
             go.transform.SetParent(null);
@@ -160,14 +153,12 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         protected internal virtual void OnAdded() { }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
-        public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
     }
 
     public class Behaviour : Component
