@@ -98,6 +98,7 @@ public class Host
             line += " at " + t.position;
         LineRenderer beam = g.GetComponent<LineRenderer>();
         if (beam != null) line += " beam " + string.Join(" ", Enumerable.Range(0, beam.positionCount).Select(i => beam.GetPosition(i)));
+        if (g.GetComponent<Pipe>() != null) line += " beam length " + g.GetComponent<BoxCollider2D>().size.x.ToString("0.00", inv);
         Spine.TrackEntry playing = g.GetComponent<Spine.Unity.SkeletonGraphic>()?.AnimationState.GetCurrent(0);
         if (playing != null) line += " playing " + playing.Animation;
         Animator animator = g.GetComponent<Animator>();

@@ -12,6 +12,10 @@ public class GameUI : MonoBehaviour, ICleanable
     /// Swipes cut only while this is true. A shown result turns it off, a new level back on.
     /// </summary>
     public bool canPress = true;
+    /// <summary>
+    /// Set by a shown result until the next SetUp: a panel that turns canPress back on does not reopen the ended level.
+    /// </summary>
+    private bool isResultShown;
     public int currentCut;
     public int maxCut;
 
@@ -45,7 +49,7 @@ public class GameUI : MonoBehaviour, ICleanable
     private void Slice(Vector2 start, Vector2 end)
     {
         LevelMap levelMap = GameController.Instance.levelGenerator.selectedLevelMap;
-        if (!canPress || levelMap == null || !levelMap.CanSlice())
+        if (!canPress || isResultShown || levelMap == null || !levelMap.CanSlice())
             return;
 
         bool isSliced = false;
@@ -62,6 +66,7 @@ public class GameUI : MonoBehaviour, ICleanable
     {
         this.levelData = levelData;
         canPress = true;
+        isResultShown = false;
         if (levelData.mode.Equals(GameMode.hardest))
             levelText.text = "HARDEST " + levelData.level;
         else
@@ -106,6 +111,7 @@ public class GameUI : MonoBehaviour, ICleanable
     public void ShowResult(int level, int totalStar)
     {
         canPress = false;
+        isResultShown = true;
         resultPanel.Active();
         resultPanel.SetUp(level, totalStar);
     }

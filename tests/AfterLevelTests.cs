@@ -139,6 +139,8 @@ public class AfterLevelTests : GameTest
         Open(3);
         Assert.Contains("\"$1.49\"", Run("send SkipPanel Active", "wait 0.5", "show SkipPanel"));
         Assert.Contains("SKIP_LEVEL_003", Run("send SkipPanel UseSkip", "wait 2"));
+        Cut(3);
+        Assert.Contains("CutText: \"0\"", Show("GameUI"));
         string result = Show("ResultPanel");
         Assert.Contains("Try again later", result);
         Assert.DoesNotContain("Medal1", result);

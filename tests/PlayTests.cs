@@ -12,11 +12,6 @@ public class PlayTests : GameTest
         if (closeMessage) Run("send MessagePanel Close", "wait 1");
     }
 
-    static T Playing<T>(string name) where T : Component
-    {
-        return Engine.Hierarchy().First(g => g.name == name && g.activeInHierarchy).GetComponent<T>();
-    }
-
     [Fact]
     public void J3_Mode1()
     {
@@ -100,7 +95,8 @@ public class PlayTests : GameTest
         Run("wait 1");
         Assert.Equal("", Show("Flash"));
         Assert.Contains("LevelText: \"LEVEL 10\"", Show("GameUI"));
-        Assert.Equal(new Vector2(4.75f, 0.5f), Playing<BoxCollider2D>("Pipe").size);
+        Assert.Contains("Pipe beam length 4.75", Show("Level10"));
+        Assert.Contains("Pipe beam length 2.00", Run("swipe -2 1.2 2 1.2", "wait 0.75", "show Level10"));
         Run("send GameController Close", "wait 2");
         Open(13);
         Assert.Contains("FloatingBlock at (2.00, 8.65)", Show("Level13"));
