@@ -222,7 +222,7 @@ public  class AdsManager : MonoBehaviour
             interstitial.Show();
             Invoke("RequestInterstitial", 2f);
         }
-        else if (!interstitial.IsLoaded())
+        else if (interstitial != null && !interstitial.IsLoaded())
         {
             Invoke("RequestInterstitial", 0f);
         }

@@ -456,7 +456,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
                     }
                 }));
         }
-        HandPointer.Instance.SetPos(currentSelectedLevelButtons[(int)currentSelectedMode], GameMode.normal);
+        HandPointer.Instance.SetPos(currentSelectedLevelButtons[(int)currentSelectedMode], currentSelectedMode);
     }
 
     public void FetchHardestPlayerPassedData()

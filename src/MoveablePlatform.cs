@@ -50,6 +50,12 @@ public class MoveablePlatform : MonoBehaviour
         t.Kill();
     }
 
+    private void OnDestroy()
+    {
+        if (_target != null)
+            Destroy(_target.gameObject);
+    }
+
     private void OnEnable()
     {
         if (!init)

@@ -38,7 +38,7 @@ public class Pipe : MonoBehaviour
         //raycasting..
         RaycastHit2D hit = Physics2D.Raycast(_transform.position, _transform.right, 100f);
         //if detect an object
-        if (hit != null)
+        if (hit)
         {
             length = hit.distance;
             //change mector2

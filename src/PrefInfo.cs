@@ -201,7 +201,6 @@ public class PrefInfo {
 		} else if (mode.Equals (GameMode.hardest)) {
 			PlayerPrefs.SetInt ("Finish_Hardest_Level" + level, 1);
 		}
-		PlayerPrefs.SetInt ("Finish_Level" + level, 1);
 	}
 
 	public static void SetTotalStarForLevel(int level, int total,GameMode mode){

@@ -64,6 +64,7 @@ public class Rate : MonoBehaviour, OnBack {
 			Debug.Log (e.ToString ());
 		}
 		selectedIndex = -1;
+		openRateTime = default(System.DateTime);
 
 		this.isTypeOfExit = isTypeOfExit;
 		// In exit mode, Quit ends the application. Otherwise it just closes the panel.
@@ -154,9 +155,9 @@ public class Rate : MonoBehaviour, OnBack {
 	void OnApplicationFocus(bool focus){
 		if (IsActive () && focus) {
 			var delta = System.DateTime.Now.Subtract (openRateTime);
-			// If focus returns under 2 seconds after the store opened, the panel closes without
-			// saving "Rate" or thanking the player.
-			if (delta.TotalSeconds < 2) {
+			// If the store was not opened, or focus returns under 2 seconds after it opened, the
+			// panel closes without saving "Rate" or thanking the player.
+			if (delta.TotalSeconds < 2 || openRateTime == default(System.DateTime)) {
 				Close ();
 			} else {
 				Close ();

@@ -235,6 +235,8 @@ public class AfterLevelTests : GameTest
     public void Rate_FewerStarsOrQuickReturnJustClose()
     {
         Start();
+        Run("send Rate Active", "wait 1");
+        Assert.DoesNotContain("THANKS", Run("focus true", "wait 1", "show MessagePanel"));
         Run("send Rate Active false", "wait 1", "send Rate SelectStar 3");
         Assert.DoesNotContain("OPEN URL", Run("send Rate Submit", "wait 1"));
         Assert.False(Find("Rate").activeSelf);
@@ -270,6 +272,8 @@ public class AfterLevelTests : GameTest
         Assert.Contains("COUNT: 0", o);
         Assert.DoesNotContain("interstitial shown", o);
         Assert.DoesNotContain("banner shown", Start(Finished(15).Append("Ads=0").ToArray()));
+        Open(16);
+        Assert.DoesNotContain("NullReferenceException", Retry(5));
     }
 
     [Fact]

@@ -46,7 +46,7 @@ namespace UnityEngine
             GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
             if (go.activeInHierarchy) go.Deactivating();
             go.transform.SetParent(null);
-            foreach (GameObject g in go.Tree()) { g.destroyed = true; foreach (Component k in g.components) k.destroyed = true; }
+            foreach (GameObject g in go.Tree()) { g.destroyed = true; foreach (Component k in g.components) { k.destroyed = true; if (k is MonoBehaviour mb && mb.awoken) Engine.Call(mb, "OnDestroy"); } }
         }
     }
 
