@@ -109,15 +109,15 @@ public class LevelButton : MonoBehaviour ,IButtonSelectListenner,ICleanable{
 	{
 		int totalStar = PrefInfo.GetTotalStarForLevel(levelData.level,mode);
 		bool isUnlocked = PrefInfo.IsThisLevelUnlocked(levelData.level,mode);
-		bool l2= (PrefInfo.GetSelectedLevel(mode) == level) || PrefInfo.IsThisLevelUnlocked(level-1,mode);
-		if (this.totalStar == totalStar && this.isUnlocked == isUnlocked && l2 == isLatest){
+		bool isLatest= (PrefInfo.GetSelectedLevel(mode) == level) || PrefInfo.IsThisLevelUnlocked(level-1,mode);
+		if (this.totalStar == totalStar && this.isUnlocked == isUnlocked && this.isLatest == isLatest){
 			canReInit = false;
 			return ;
 		}
 		canReInit = true;
 		this.totalStar =totalStar;
 		this.isUnlocked = isUnlocked;
-		this.isLatest = l2;
+		this.isLatest = isLatest;
 		this.Clean();
 		this.levelData = levelData;
 		this.level = levelData.level;
@@ -134,8 +134,8 @@ public class LevelButton : MonoBehaviour ,IButtonSelectListenner,ICleanable{
 			panel.gameObject.SetActive (true);
 			for(int i =0; i < totalStar; i++)
 			{
-				int thcap = (levelData.level-1)/Controller.GetTotalLevelPerChapter(mode);
-				stars[i].GetComponent<Image>().color = Controller.Instance.themeMedalColors[thcap];
+				int chapter = (levelData.level-1)/Controller.GetTotalLevelPerChapter(mode);
+				stars[i].GetComponent<Image>().color = Controller.Instance.themeMedalColors[chapter];
 				stars[i].SetActive(true);
 			}
 		}

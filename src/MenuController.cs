@@ -481,10 +481,10 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
     {
         float y = menuHolderTransform.localPosition.y;
 
-        int temp = (int)((y - 360) / chapterHeight);
-        if (current != temp)//change chapter
+        int chapter = (int)((y - 360) / chapterHeight);
+        if (current != chapter)//change chapter
         {
-            current = temp;
+            current = chapter;
             levelButtonManager.ShowChapter(current, (int)currentSelectedMode);//call levelButtonManager to turn on a chapter
         }
         if (y > 400)//turn on "to top" button
@@ -522,7 +522,7 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
             {
                 if (currentSelectedMode.Equals(GameMode.normal))
                 {
-                    currentBackGroundColor = Color.Lerp(currentBackGroundColor, Controller.Instance.backGroundColors[temp], 0.05f);
+                    currentBackGroundColor = Color.Lerp(currentBackGroundColor, Controller.Instance.backGroundColors[chapter], 0.05f);
                 }
                 else if (currentSelectedMode.Equals(GameMode.hardest))
                 {
