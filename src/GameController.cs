@@ -299,7 +299,7 @@ public class GameController : MonoBehaviour, IOnLevelFinished, ICleanable, OnBac
                 countHint = UnityEngine.Random.RandomRange(11, 16);
         }
         else if (selectedLevelData.mode.Equals(GameMode.hardest))
-            countHint = countHint = UnityEngine.Random.RandomRange(11, 16);
+            countHint = UnityEngine.Random.RandomRange(11, 16);
     }
 
     public void StopWaitingForStuckHintPanel()

@@ -77,10 +77,8 @@ public class LevelButtonManager : MonoBehaviour ,ICleanable,IOnButtonSelected
         int btnPerHolder = 4;
         int totalLevelPerChapter = Controller.GetTotalLevelPerChapter(GameMode.normal);
         int btnPerChapter = (totalLevelPerChapter / btnPerHolder);
-        RectTransform _transform = hdr.GetComponent<RectTransform>();
         List<ChapterInfo> chs = chapters[0];
         List<LevelButton> lbs = buttons[0];
-        int finalB = 0;
         for (int i = 0; i < totalChapter; i++)
         {
             GameObject obj_ch = Instantiate(this.chapterPrefab, hdr);
@@ -91,7 +89,6 @@ public class LevelButtonManager : MonoBehaviour ,ICleanable,IOnButtonSelected
             m_ch.SetUp(i + 1, Controller.Instance.themeMaterials[i].color, GameMode.normal);
             chs.Add(m_ch);
             y -= 45f;
-            int finalB2 = 0;
             for (int j = 0; j < btnPerChapter; j++)
             {
                 x = -4.4f;
@@ -135,11 +132,9 @@ public class LevelButtonManager : MonoBehaviour ,ICleanable,IOnButtonSelected
         int btnPerHolder = 3;
         int totalLevelPerChapter = Controller.GetTotalLevelPerChapter(GameMode.hardest);
         int btnPerChapter = (totalLevelPerChapter / btnPerHolder);
-        RectTransform _transform = hdr.GetComponent<RectTransform>();
 
         List<ChapterInfo> chs = chapters[1];
         List<LevelButton> lbs = buttons[1];
-        int finalB = 0;
         for (int i = 0; i < totalChapter; i++)
         {
             GameObject obj_ch = Instantiate(this.chapterPrefab, hdr);
@@ -150,7 +145,6 @@ public class LevelButtonManager : MonoBehaviour ,ICleanable,IOnButtonSelected
             m_ch.SetUp(i + 1, Controller.Instance.themeMaterials[Controller.hardestModeID].color, GameMode.hardest);
             chs.Add(m_ch);
             y -= 45f;
-            int finalB2 = 0;
             for (int j = 0; j < btnPerChapter; j++)
             {
                 x = -4.4f;
@@ -187,7 +181,6 @@ public class LevelButtonManager : MonoBehaviour ,ICleanable,IOnButtonSelected
 	/// <param name="_transform">Transform.</param>
 	private IEnumerator HideHolder(Transform _transform)
 	{
-		Vector2 from = Vector2.zero;
 		Vector2 to = new Vector2 (-405f,0f);
 		while (_transform.localPosition.x > -400f) 
 		{

@@ -31,7 +31,7 @@ public class LevelGenerator : MonoBehaviour ,ICleanable,IOnLevelFinished {
 		for (int i = 0; i < hardestMapHolder.childCount; i++) 
 		{
 			LevelMap level = hardestMapHolder.GetChild(i).GetComponent<LevelMap>();
-			level.themeId = 35;
+			level.themeId = Controller.hardestModeID;
 			level.gameObject.name = "HARDEST Level"+(i+1);
 			levelMaps.Add (level);
 		}

@@ -655,7 +655,6 @@ public class MenuController : MonoBehaviour, ICleanable, OnBack
 
     private IEnumerator HideMenu()
     {
-        Vector2 from = Vector2.zero;
         Vector2 to = new Vector2(-550, 0);
         while (_transform.localPosition.x > -500)
         {

@@ -95,9 +95,9 @@ public class MessagePanel : MonoBehaviour, OnBack, ICleanable
     //message panel
     public void SetUp(string header = "", string body = "", string footer = "...")
     {
-        (this.header.text, header2.text) = (header, header);
-        (this.body.text, body2.text) = (body, body);
-        (this.footer.text, footer2.text) = (footer, footer);
+        this.header.text = header2.text = header;
+        this.body.text = body2.text = body;
+        this.footer.text = footer2.text = footer;
 
         messagePanel.active = true;
         congratPanel.active = false;
